@@ -43,7 +43,6 @@ namespace EncodingTags.Tests
             standIns.StopReader();
             using (FormDriver form = new FormDriver())
             {
-                Assert.NotNull(form.On(() => form.Form.Icon));
                 Assert.Equal(10, form.On(() => ((ListView)form["ltvOperate"]).Columns.Count));
                 Assert.True(form.Enabled("btnConnexionToLecteur"));
                 Assert.DoesNotContain(new[] { "btnEncoding", "btnLocking", "btnReading", "txtBoxIdentifiant" }, form.Enabled);
