@@ -29,6 +29,11 @@ namespace EncodingTags.Tests
             return form.On(() => form[name].BackColor);
         }
 
+        private static Color FirstLogLineColour(FormDriver form)
+        {
+            return form.On(() => { RichTextBox log = (RichTextBox)form["lrtxtLog"]; log.Select(0, 1); return log.SelectionColor; });
+        }
+
         private static FormDriver Connected()
         {
             FormDriver form = new FormDriver();
@@ -50,7 +55,7 @@ namespace EncodingTags.Tests
                 form.Click("btnConnexionToLecteur");
 
                 Assert.StartsWith("La connexion au lecteur a échoué. La cause : ", form.Log);
-                Assert.Equal(Color.Red, form.On(() => { RichTextBox log = (RichTextBox)form["lrtxtLog"]; log.Select(0, 1); return log.SelectionColor; }));
+                Assert.Equal(Color.Red, FirstLogLineColour(form));
                 Assert.DoesNotContain(new[] { "btnEncoding", "btnLocking", "btnReading", "txtBoxIdentifiant" }, form.Enabled);
             }
         }
@@ -61,7 +66,7 @@ namespace EncodingTags.Tests
             standIns.StartReader("");
             using (FormDriver form = Connected())
             {
-                Assert.Equal(Color.Indigo, form.On(() => { RichTextBox log = (RichTextBox)form["lrtxtLog"]; log.Select(0, 1); return log.SelectionColor; }));
+                Assert.Equal(Color.Indigo, FirstLogLineColour(form));
                 Assert.True(form.Enabled("btnReading"));
                 Assert.True(form.Enabled("txtBoxIdentifiant"));
                 Assert.DoesNotContain(new[] { "btnConnexionToLecteur", "btnEncoding", "btnLocking" }, form.Enabled);
