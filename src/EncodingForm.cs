@@ -163,6 +163,14 @@ namespace EncodingTags
         /// <param name="msgTran"></param>
         private void AnalyData(Reader.MessageTran msgTran)
         {
+            // Replies arrive on the reader's receive thread; they are handled on the UI thread,
+            // which owns the controls and the tag table.
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Reader.AnalyDataCallback(this.AnalyData), new object[] { msgTran });
+                return;
+            }
+
             byte btCmd = msgTran.Cmd;
             // Only frames with packet type 0xA0 are dispatched; everything else is dropped
             // silently.
@@ -515,8 +523,8 @@ namespace EncodingTags
                                 string data = await content.ReadAsStringAsync();
 
                                 // The service answers an unknown EPC with this plain text instead
-                                // of JSON. Any other body is deserialized, and a network or parse
-                                // exception also leaves etiquette null.
+                                // of JSON. Any other body is deserialized; a network or parse
+                                // exception is shown as the read's failure cause.
                                 if (data != "EPC inexistant")
                                 {
                                     etiquette = JsonConvert.DeserializeObject<Etiquette>(data);
@@ -530,6 +538,9 @@ namespace EncodingTags
                     catch (Exception exc)
                     {
                         Console.WriteLine(exc.ToString());
+                        pctboxResultReading.BackColor = System.Drawing.Color.Red;
+                        WriteLog(lrtxtLog, strCmd + "Failure, failure cause: " + exc.Message, 1);
+                        return;
                     }
 
                 }
@@ -632,12 +643,13 @@ namespace EncodingTags
                     }
 
                 }
-                // An unknown identifier calls SetFormEnable(false), which also disables reading
-                // and the text box and re-enables the connect button. If the request fails, the
-                // label keeps "...", which is not the rejection text, so the controls are enabled.
+                // An unknown identifier turns encoding and locking off; the text box stays usable
+                // to correct it. If the request fails, the label keeps "...", which is not the
+                // rejection text, so the controls are enabled.
                 if (lblTextEPC.Text == "Identifiant inexistant")
                 {
-                    SetFormEnable(false);
+                    btnEncoding.Enabled = false;
+                    btnLocking.Enabled = false;
                 }
                 else
                 {

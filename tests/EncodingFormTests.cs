@@ -74,7 +74,7 @@ namespace EncodingTags.Tests
         }
 
         [Fact]
-        public void LookUp_ShowsTheEpc_AnUnknownIdentifierDisablesTheForm_AndOtherLengthsTurnEncodingOff()
+        public void LookUp_ShowsTheEpc_AnUnknownIdentifierTurnsEncodingAndLockingOff_AndOtherLengthsTurnEncodingOff()
         {
             standIns.StartReader("");
             using (FormDriver form = Connected())
@@ -89,8 +89,8 @@ namespace EncodingTags.Tests
 
                 form.Type("ETQ9999999999999999999999999");
                 form.WaitFor(() => form["lblTextEPC"].Text == "Identifiant inexistant");
-                Assert.True(form.Enabled("btnConnexionToLecteur"));
-                Assert.DoesNotContain(new[] { "btnEncoding", "btnLocking", "btnReading", "txtBoxIdentifiant" }, form.Enabled);
+                Assert.True(form.Enabled("txtBoxIdentifiant"));
+                Assert.DoesNotContain(new[] { "btnEncoding", "btnLocking", "btnConnexionToLecteur" }, form.Enabled);
             }
         }
 
@@ -100,6 +100,12 @@ namespace EncodingTags.Tests
             standIns.StartReader(EpcNotInData);
             using (FormDriver form = Connected())
             {
+                bool offTheFormsThread = false;
+                foreach (string indicator in new[] { "pctboxResultEncoding", "pctboxResultReading" })
+                {
+                    form[indicator].BackColorChanged += (sender, e) => offTheFormsThread |= ((Control)sender).InvokeRequired;
+                }
+
                 form.Click("btnReading");
                 form.WaitFor(() => form["pctboxResultReading"].BackColor == Color.Red);
                 Assert.EndsWith("EPC inexistant dans notre base de données\n", form.Log);
@@ -108,6 +114,7 @@ namespace EncodingTags.Tests
                 Assert.Equal(new[] { "30 00", "34 0D 1A 2B 3C 4D 5E 6F 70 81 92 03", "401234", "Equipement/1", "000001", "GIAI", "DM-000001", "Transports Durand" }, EncodeAndRead(form, Equipement));
                 Assert.Equal(Color.Green, ColourOf(form, "pctboxResultReading"));
                 Assert.Equal(new[] { "31 09", "E2 80 11 60 60 00 02 A4 B5 C6 D7 E8", "CL", "Porteur/9", "000002", "Code libre", "DM-000002", "Stock" }, EncodeAndRead(form, Porteur));
+                Assert.False(offTheFormsThread, "an indicator was set off the form's thread");
             }
         }
 
