@@ -310,9 +310,9 @@ namespace EncodingTags
         {
             try
             {
-                byte btWordAdd = 0x01;
+                byte btMemBank = 0x01;
 
-                byte btWordCnt = System.Convert.ToByte("1");
+                byte btWordAdd = System.Convert.ToByte("1");
 
                 byte btWrittenDataLen = 0x00;
 
@@ -344,7 +344,7 @@ namespace EncodingTags
                 // example, 14 elements give 7 words and 13 elements also give 7.
                 btWrittenDataLen = System.Convert.ToByte(strAryTempWriteData.Length / 2 + strAryTempWriteData.Length % 2);
 
-                reader.WriteTag(m_curSetting.btReadId, btAryPassWord, btWordAdd, btWordCnt, btWrittenDataLen, btAryData, btCmd);
+                reader.WriteTag(m_curSetting.btReadId, btAryPassWord, btMemBank, btWordAdd, btWrittenDataLen, btAryData, btCmd);
             }
             catch (Exception ex)
             {
@@ -372,11 +372,11 @@ namespace EncodingTags
             }
             else
             {
-                int intCol = msgTran.AryData.Length;
+                int intDataLen = msgTran.AryData.Length;
                 int nDtLen = System.Convert.ToInt32(msgTran.AryData[2]);
-                if (msgTran.AryData[intCol - 3] != 0x10)
+                if (msgTran.AryData[intDataLen - 3] != 0x10)
                 {
-                    strErrorCode = CCommondMethod.FormatErrorCode(msgTran.AryData[intCol - 3]);
+                    strErrorCode = CCommondMethod.FormatErrorCode(msgTran.AryData[intDataLen - 3]);
                     string strLog = strCmd + "Failure, failure cause: " + strErrorCode;
                     pctboxResultEncoding.BackColor = System.Drawing.Color.Red;
                     WriteLog(lrtxtLog, strLog, 1);
@@ -424,12 +424,12 @@ namespace EncodingTags
             }
             else
             {
-                int intCol = msgTran.AryData.Length;
+                int intDataLen = msgTran.AryData.Length;
                 int nDtLen = System.Convert.ToInt32(msgTran.AryData[2]);
                 // Same layout as write replies: status at Length - 3, with 0x10 meaning success.
-                if (msgTran.AryData[intCol - 3] != 0x10)
+                if (msgTran.AryData[intDataLen - 3] != 0x10)
                 {
-                    strErrorCode = CCommondMethod.FormatErrorCode(msgTran.AryData[intCol - 3]);
+                    strErrorCode = CCommondMethod.FormatErrorCode(msgTran.AryData[intDataLen - 3]);
                     string strLog = strCmd + "Failure, failure cause: " + strErrorCode;
                     pctboxResultLocking.BackColor = System.Drawing.Color.Red;
                     WriteLog(lrtxtLog, strLog, 1);
@@ -451,24 +451,24 @@ namespace EncodingTags
         {
             try
             {
-                byte btWordAdd = 0x01;
-                byte btWordCnt = System.Convert.ToByte("2");
-                byte btMem = System.Convert.ToByte("6");
+                byte btMemBank = 0x01;
+                byte btWordAdd = System.Convert.ToByte("2");
+                byte btWordCnt = System.Convert.ToByte("6");
 
                 byte[] btAryPassWord = null;
 
-                string[] reslutPassWord = CCommondMethod.StringToStringArray("00 00 00 00".ToUpper(), 2);
+                string[] strAryPassWord = CCommondMethod.StringToStringArray("00 00 00 00".ToUpper(), 2);
 
-                if (reslutPassWord != null)
+                if (strAryPassWord != null)
                 {
-                    btAryPassWord = CCommondMethod.StringArrayToByteArray(reslutPassWord, 4);
+                    btAryPassWord = CCommondMethod.StringArrayToByteArray(strAryPassWord, 4);
                 }
 
                 // Both are cleared so the table's last row and the list numbering start fresh for
                 // each read.
                 m_curOperateTagBuffer.dtTagTable.Clear();
                 ltvOperate.Items.Clear();
-                reader.ReadTag(m_curSetting.btReadId, btWordAdd, btWordCnt, btMem, btAryPassWord);
+                reader.ReadTag(m_curSetting.btReadId, btMemBank, btWordAdd, btWordCnt, btAryPassWord);
             }
             catch (Exception ex)
             {
@@ -498,16 +498,16 @@ namespace EncodingTags
             }
             else
             {
-                int intCol = msgTran.AryData.Length;
-                // The byte at Length - 3 is taken as a length. It is subtracted, together with 2
-                // PC bytes and 2 CRC bytes, from the count in byte 2. For example, byte 2 = 20 and
-                // byte Length - 3 = 4 give intlenth = 12: PC at 3-4, EPC at 5-16, CRC at 17-18.
-                int intEPClenth = System.Convert.ToInt32(msgTran.AryData[intCol - 3]);
-                int intlenth = System.Convert.ToInt32(msgTran.AryData[2]) - intEPClenth - 4;
+                int intDataLen = msgTran.AryData.Length;
+                // The byte at Length - 3 is the length of the data read. It is subtracted, together
+                // with 2 PC bytes and 2 CRC bytes, from the count in byte 2. For example, byte 2 = 20
+                // and byte Length - 3 = 4 give intEPCLen = 12: PC at 3-4, EPC at 5-16, CRC at 17-18.
+                int intReadLen = System.Convert.ToInt32(msgTran.AryData[intDataLen - 3]);
+                int intEPCLen = System.Convert.ToInt32(msgTran.AryData[2]) - intReadLen - 4;
  
                 string strPC = CCommondMethod.ByteArrayToString(msgTran.AryData, 3, 2);
-                string strEPC = CCommondMethod.ByteArrayToString(msgTran.AryData, 5, intlenth);
-                string strCRC = CCommondMethod.ByteArrayToString(msgTran.AryData, 5 + intlenth, 2);
+                string strEPC = CCommondMethod.ByteArrayToString(msgTran.AryData, 5, intEPCLen);
+                string strCRC = CCommondMethod.ByteArrayToString(msgTran.AryData, 5 + intEPCLen, 2);
                 // Spaces are stripped so the EPC can be used as a single URL path segment.
                 strEpc = strEPC.Replace(" ", "");
                 // A client is created and disposed for each read.
