@@ -213,8 +213,7 @@ namespace EncodingTags
             // thread has appended the text.
             if (this.InvokeRequired)
             {
-                EncodingForm.WriteLogUnSafe writeLog = new EncodingForm.WriteLogUnSafe(this.WriteLog);
-                this.Invoke(writeLog, new object[]
+                this.Invoke(new WriteLogUnSafe(this.WriteLog), new object[]
                 {
                     logRichTxt,
                     strLog,
@@ -248,8 +247,7 @@ namespace EncodingTags
             // list.
             if (this.InvokeRequired)
             {
-                EncodingForm.RefreshOpTagUnsafe refreshTableUnsafe = new EncodingForm.RefreshOpTagUnsafe(this.RefreshOpTag);
-                this.Invoke(refreshTableUnsafe, new object[]
+                this.Invoke(new RefreshOpTagUnsafe(this.RefreshOpTag), new object[]
                 {
                     btCmd,
                 });
@@ -284,14 +282,12 @@ namespace EncodingTags
         /// <param name="e"></param>
         private void btnConnexionToLecteur_Click(object sender, EventArgs e)
         {
-            string str, strLog;
+            string strLog;
             // Port and baud rate are fixed. A return of 0 means the port opened; otherwise strLog
             // carries the reason.
             if (reader.OpenCom("COM3", 115200, out strLog) == 0)
             {
-                str = "ConnectCOM3@115200";
-
-                WriteLog(lrtxtLog, str, 0);
+                WriteLog(lrtxtLog, "ConnectCOM3@115200", 0);
                 SetFormEnable(true);
             }
             else
@@ -312,13 +308,13 @@ namespace EncodingTags
             {
                 byte btMemBank = 0x01;
 
-                byte btWordAdd = System.Convert.ToByte("1");
+                byte btWordAdd = 0x01;
 
                 byte btWrittenDataLen = 0x00;
 
                 byte btCmd = 0x82;
 
-                string[] strAryWriteData = CCommondMethod.StringToStringArray("00 00 00 00".ToUpper(), 2);
+                string[] strAryWriteData = CCommondMethod.StringToStringArray("00 00 00 00", 2);
 
                 byte[] btAryPassWord = CCommondMethod.StringArrayToByteArray(strAryWriteData, 4);
                 string[] strAryTempWriteData;
@@ -373,7 +369,6 @@ namespace EncodingTags
             else
             {
                 int intDataLen = msgTran.AryData.Length;
-                int nDtLen = System.Convert.ToInt32(msgTran.AryData[2]);
                 if (msgTran.AryData[intDataLen - 3] != 0x10)
                 {
                     strErrorCode = CCommondMethod.FormatErrorCode(msgTran.AryData[intDataLen - 3]);
@@ -399,7 +394,7 @@ namespace EncodingTags
             byte btMemBank = 0x03;
             byte btLockType = 3;
 
-            string[] strAryPassWord = CCommondMethod.StringToStringArray("00 00 00 00".ToUpper(), 2);
+            string[] strAryPassWord = CCommondMethod.StringToStringArray("00 00 00 00", 2);
             byte[] btAryPassWord = CCommondMethod.StringArrayToByteArray(strAryPassWord, 4);
             reader.LockTag(m_curSetting.btReadId, btAryPassWord, btMemBank, btLockType);
 
@@ -425,7 +420,6 @@ namespace EncodingTags
             else
             {
                 int intDataLen = msgTran.AryData.Length;
-                int nDtLen = System.Convert.ToInt32(msgTran.AryData[2]);
                 // Same layout as write replies: status at Length - 3, with 0x10 meaning success.
                 if (msgTran.AryData[intDataLen - 3] != 0x10)
                 {
@@ -452,12 +446,12 @@ namespace EncodingTags
             try
             {
                 byte btMemBank = 0x01;
-                byte btWordAdd = System.Convert.ToByte("2");
-                byte btWordCnt = System.Convert.ToByte("6");
+                byte btWordAdd = 0x02;
+                byte btWordCnt = 0x06;
 
                 byte[] btAryPassWord = null;
 
-                string[] strAryPassWord = CCommondMethod.StringToStringArray("00 00 00 00".ToUpper(), 2);
+                string[] strAryPassWord = CCommondMethod.StringToStringArray("00 00 00 00", 2);
 
                 if (strAryPassWord != null)
                 {
@@ -502,8 +496,8 @@ namespace EncodingTags
                 // The byte at Length - 3 is the length of the data read. It is subtracted, together
                 // with 2 PC bytes and 2 CRC bytes, from the count in byte 2. For example, byte 2 = 20
                 // and byte Length - 3 = 4 give intEPCLen = 12: PC at 3-4, EPC at 5-16, CRC at 17-18.
-                int intReadLen = System.Convert.ToInt32(msgTran.AryData[intDataLen - 3]);
-                int intEPCLen = System.Convert.ToInt32(msgTran.AryData[2]) - intReadLen - 4;
+                int intReadLen = msgTran.AryData[intDataLen - 3];
+                int intEPCLen = msgTran.AryData[2] - intReadLen - 4;
  
                 string strPC = CCommondMethod.ByteArrayToString(msgTran.AryData, 3, 2);
                 string strEPC = CCommondMethod.ByteArrayToString(msgTran.AryData, 5, intEPCLen);
@@ -600,8 +594,7 @@ namespace EncodingTags
                 else
                 {
                     pctboxResultReading.BackColor = System.Drawing.Color.Red;
-                    strCmd = "EPC inexistant dans notre base de données";
-                    WriteLog(lrtxtLog, strCmd, 1);
+                    WriteLog(lrtxtLog, "EPC inexistant dans notre base de données", 1);
                 }
             }
         }
